@@ -287,11 +287,10 @@ namespace GarroTec.Conduit
 					catch { }
 				}
 			}
-			// The second axis style reads input 12 again, the same input as the first axis.
 			if (default_axis2.unset)
 			{
 				object structure = new object();
-				DA.GetData(12, ref structure);
+				DA.GetData(13, ref structure);
 				if (structure.GetType() == typeof(GH_String))
 				{
 					var strAxis2 = (GH_String)structure;
@@ -306,7 +305,7 @@ namespace GarroTec.Conduit
 				{
 					try
 					{
-						DA.GetData(12, ref default_axis2);
+						DA.GetData(13, ref default_axis2);
 					}
 					catch { }
 				}
