@@ -24,7 +24,7 @@ namespace Grasshopper.Kernel
 		private readonly List<KeyValuePair<GH_RuntimeMessageLevel, string>> messages = new List<KeyValuePair<GH_RuntimeMessageLevel, string>>();
 		private Bitmap iconCache;
 
-		/// <summary>The host shows the names in its ribbon; this stand-in has none and keeps them not.</summary>
+		/// <summary>The host shows the names in its ribbon; this stand-in has no ribbon and keeps none of them.</summary>
 		protected GH_Component(string name, string nickname, string description, string category, string subCategory)
 		{
 			this.RegisterInputParams(new GH_InputParamManager(this.Inputs));

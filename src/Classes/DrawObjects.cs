@@ -9,7 +9,7 @@ namespace GarroTec.Conduit.Classes
 	{
 	}
 
-	/// <summary>Texts placed in a rectangle: a title (alignment 0) or a category label (1), vertical beside the value axis.</summary>
+	/// <summary>Texts placed in a rectangle, such as an axis title or a category label.</summary>
 	public class DrawText : iDrawObject
 	{
 		public DrawText(List<string> texts, Rectangle3d bounds, int horizontalAlignment, int verticalAlignment, List<Color> colors, bool vertical, clsFontStyle[] fonts)
