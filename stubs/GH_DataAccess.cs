@@ -51,9 +51,7 @@ namespace Grasshopper.Kernel
 
 		public bool SetDataList(int index, IEnumerable data)
 		{
-			var tree = new GH_Structure<object>();
-			foreach (var item in data) tree.Append(item, new GH_Path(0));
-			this.component.Outputs[index].Data = tree;
+			this.component.Outputs[index].SetData(data.Cast<object>().ToArray());
 			return true;
 		}
 
