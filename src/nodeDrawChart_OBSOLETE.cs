@@ -407,7 +407,7 @@ namespace GarroTec.Conduit
 					}
 					if (default_axis2.styleName != "None")
 					{
-						var axisLineB = new Line(new Point3d(bound.Corner(0).X + axisOffsetX, bound.Corner(0).Y + axisOffsetY, 0), new Point3d(bound.Corner(0).X + axisOffsetX, bound.Corner(3).Y, 0));
+						var axisLineB = new Line(new Point3d(bound.Corner(0).X + axisOffsetX, bound.Corner(0).Y + axisOffsetY, 0), new Point3d(bound.Corner(1).X, bound.Corner(0).Y + axisOffsetY, 0));
 						drawObjs.Add(new DrawLines(new List<Line> { axisLineB }, new List<int>(), new List<System.Drawing.Color>(), new clsCurveStyle[] { default_axis2 }, 1.0));
 					}
 
