@@ -205,12 +205,12 @@ namespace GarroTec.Conduit
 			default_pal.styleName = "Default Palette";
 			default_pal.unset = true;
 			//default axis line style
-			clsCurveStyle default_axis = new clsCurveStyle();
-			default_axis.styleName = "Default Axis";
-			default_axis.unset = true;
-			clsCurveStyle default_axis2 = new clsCurveStyle();
-			default_axis2.styleName = "None";
-			default_axis2.unset = true;
+			clsCurveStyle default_catAxis = new clsCurveStyle();
+			default_catAxis.styleName = "Default Axis";
+			default_catAxis.unset = true;
+			clsCurveStyle default_valAxis = new clsCurveStyle();
+			default_valAxis.styleName = "None";
+			default_valAxis.unset = true;
 
 			// Each style starts unset, so these blocks always run. A text input only names a style
 			// and stays unset, while any other input is read as a style object. A failed read is
@@ -264,48 +264,48 @@ namespace GarroTec.Conduit
 					catch { }
 				}
 			}
-			if (default_axis.unset)
+			if (default_catAxis.unset)
 			{
 				object structure = new object();
 				DA.GetData(12, ref structure);
 				if (structure.GetType() == typeof(GH_String))
 				{
-					var strAxis = (GH_String)structure;
-					if (strAxis.IsValid)
+					var strCatAxis = (GH_String)structure;
+					if (strCatAxis.IsValid)
 					{
-						default_axis = new clsCurveStyle();
-						default_axis.styleName = strAxis.Value;
-						default_axis.unset = true;
+						default_catAxis = new clsCurveStyle();
+						default_catAxis.styleName = strCatAxis.Value;
+						default_catAxis.unset = true;
 					}
 				}
 				else
 				{
 					try
 					{
-						DA.GetData(12, ref default_axis);
+						DA.GetData(12, ref default_catAxis);
 					}
 					catch { }
 				}
 			}
-			if (default_axis2.unset)
+			if (default_valAxis.unset)
 			{
 				object structure = new object();
 				DA.GetData(13, ref structure);
 				if (structure.GetType() == typeof(GH_String))
 				{
-					var strAxis2 = (GH_String)structure;
-					if (strAxis2.IsValid)
+					var strValAxis = (GH_String)structure;
+					if (strValAxis.IsValid)
 					{
-						default_axis2 = new clsCurveStyle();
-						default_axis2.styleName = strAxis2.Value;
-						default_axis2.unset = true;
+						default_valAxis = new clsCurveStyle();
+						default_valAxis.styleName = strValAxis.Value;
+						default_valAxis.unset = true;
 					}
 				}
 				else
 				{
 					try
 					{
-						DA.GetData(13, ref default_axis2);
+						DA.GetData(13, ref default_valAxis);
 					}
 					catch { }
 				}
@@ -400,15 +400,15 @@ namespace GarroTec.Conduit
 					var plotBound = new Interval(bound.Corner(0).Y + axisOffsetY, bound.Corner(3).Y);
 					var catBound = new Interval(bound.Corner(0).X + axisOffsetX, bound.Corner(1).X);
 
-					if (default_axis.styleName != "None")
+					if (default_catAxis.styleName != "None")
 					{
-						var axisLineA = new Line(new Point3d(catBound.ParameterAt(rangeNorm), bound.Corner(0).Y + axisOffsetY, 0), new Point3d(catBound.ParameterAt(rangeNorm), bound.Corner(3).Y, 0));
-						drawObjs.Add(new DrawLines(new List<Line> { axisLineA }, new List<int>(), new List<System.Drawing.Color>(), new clsCurveStyle[] { default_axis }, 1.0));
+						var catAxisLine = new Line(new Point3d(catBound.ParameterAt(rangeNorm), bound.Corner(0).Y + axisOffsetY, 0), new Point3d(catBound.ParameterAt(rangeNorm), bound.Corner(3).Y, 0));
+						drawObjs.Add(new DrawLines(new List<Line> { catAxisLine }, new List<int>(), new List<System.Drawing.Color>(), new clsCurveStyle[] { default_catAxis }, 1.0));
 					}
-					if (default_axis2.styleName != "None")
+					if (default_valAxis.styleName != "None")
 					{
-						var axisLineB = new Line(new Point3d(bound.Corner(0).X + axisOffsetX, bound.Corner(0).Y + axisOffsetY, 0), new Point3d(bound.Corner(1).X, bound.Corner(0).Y + axisOffsetY, 0));
-						drawObjs.Add(new DrawLines(new List<Line> { axisLineB }, new List<int>(), new List<System.Drawing.Color>(), new clsCurveStyle[] { default_axis2 }, 1.0));
+						var valAxisLine = new Line(new Point3d(bound.Corner(0).X + axisOffsetX, bound.Corner(0).Y + axisOffsetY, 0), new Point3d(bound.Corner(1).X, bound.Corner(0).Y + axisOffsetY, 0));
+						drawObjs.Add(new DrawLines(new List<Line> { valAxisLine }, new List<int>(), new List<System.Drawing.Color>(), new clsCurveStyle[] { default_valAxis }, 1.0));
 					}
 
 					// Gaps between categories share catSpace of the plot length over catCount + 1
@@ -506,15 +506,15 @@ namespace GarroTec.Conduit
 					var plotBound = new Interval(bound.Corner(0).Y + axisOffsetY, bound.Corner(3).Y);
 					var catBound = new Interval(bound.Corner(0).X + axisOffsetX, bound.Corner(1).X);
 
-					if (default_axis.styleName != "None")
+					if (default_catAxis.styleName != "None")
 					{
-						var axisLineA = new Line(new Point3d(bound.Corner(0).X + axisOffsetX, plotBound.ParameterAt(rangeNorm), 0), new Point3d(bound.Corner(1).X, plotBound.ParameterAt(rangeNorm), 0));
-						drawObjs.Add(new DrawLines(new List<Line> { axisLineA }, new List<int>(), new List<System.Drawing.Color>(), new clsCurveStyle[] { default_axis }, 1.0));
+						var catAxisLine = new Line(new Point3d(bound.Corner(0).X + axisOffsetX, plotBound.ParameterAt(rangeNorm), 0), new Point3d(bound.Corner(1).X, plotBound.ParameterAt(rangeNorm), 0));
+						drawObjs.Add(new DrawLines(new List<Line> { catAxisLine }, new List<int>(), new List<System.Drawing.Color>(), new clsCurveStyle[] { default_catAxis }, 1.0));
 					}
-					if (default_axis2.styleName != "None")
+					if (default_valAxis.styleName != "None")
 					{
-						var axisLineB = new Line(new Point3d(bound.Corner(0).X + axisOffsetX, bound.Corner(0).Y + axisOffsetY, 0), new Point3d(bound.Corner(0).X + axisOffsetX, bound.Corner(3).Y, 0));
-						drawObjs.Add(new DrawLines(new List<Line> { axisLineB }, new List<int>(), new List<System.Drawing.Color>(), new clsCurveStyle[] { default_axis2 }, 1.0));
+						var valAxisLine = new Line(new Point3d(bound.Corner(0).X + axisOffsetX, bound.Corner(0).Y + axisOffsetY, 0), new Point3d(bound.Corner(0).X + axisOffsetX, bound.Corner(3).Y, 0));
+						drawObjs.Add(new DrawLines(new List<Line> { valAxisLine }, new List<int>(), new List<System.Drawing.Color>(), new clsCurveStyle[] { default_valAxis }, 1.0));
 					}
 
 
