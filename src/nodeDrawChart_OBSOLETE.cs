@@ -414,11 +414,11 @@ namespace GarroTec.Conduit
 					// Gaps between categories share catSpace of the plot length over catCount + 1
 					// gaps. For example, catSpace 0.2, 4 categories and length 100 give gaps of 4,
 					// leaving 80 for bars, or 10 each with 2 series.
-					var catPad1 = catSpace * (1 / (catCount + 1.0)) * plotBound.Length;
+					var catGap = catSpace * (1 / (catCount + 1.0)) * plotBound.Length;
 					// Each category slot is split evenly among the series, so the series bars sit
 					// side by side within one category.
-					var catLength = (plotBound.Length - (catPad1 * (catCount + 1))) / catCount / dataTree.Paths.Count;
-					var catOff = plotBound.Min + catPad1;
+					var catLength = (plotBound.Length - (catGap * (catCount + 1))) / catCount / dataTree.Paths.Count;
+					var catOff = plotBound.Min + catGap;
 
 
 
@@ -466,7 +466,7 @@ namespace GarroTec.Conduit
 						}
 						// The gap after the category is added only after all its series bars are
 						// placed.
-						catOff += catPad1;
+						catOff += catGap;
 					}
 					drawObjs.Add(new DrawMeshGroup(theseRects, 1, default_pal, false));
 				}
@@ -524,9 +524,9 @@ namespace GarroTec.Conduit
 					// do stuff for column charts:
 					if (_columnChart)
 					{
-						var catPad1 = catSpace * (1 / (catCount + 1.0)) * catBound.Length;
-						var catLength = (catBound.Length - (catPad1 * (catCount + 1))) / catCount / dataTree.Paths.Count;
-						var catOff = catBound.Min + catPad1;
+						var catGap = catSpace * (1 / (catCount + 1.0)) * catBound.Length;
+						var catLength = (catBound.Length - (catGap * (catCount + 1))) / catCount / dataTree.Paths.Count;
+						var catOff = catBound.Min + catGap;
 
 
 
@@ -565,7 +565,7 @@ namespace GarroTec.Conduit
 											1, 0, new List<System.Drawing.Color>(), false,
 				 new clsFontStyle[] { default_font }));
 							}
-							catOff += catPad1;
+							catOff += catGap;
 						}
 						drawObjs.Add(new DrawMeshGroup(theseRects, 1, default_pal, false));
 					}
