@@ -593,8 +593,8 @@ namespace GarroTec.Conduit
 								{
 									thisVal = ((GH_Number)dataTree.get_Branch(p)[c]).Value;
 								}
-								var normVal = plotBound.ParameterAt(iVals.NormalizedParameterAt(thisVal));
-								seriesPoints[p].Add(new Point3d(catX, normVal, 0));
+								var valY = plotBound.ParameterAt(iVals.NormalizedParameterAt(thisVal));
+								seriesPoints[p].Add(new Point3d(catX, valY, 0));
 							}
 							if (cats.Count > c)
 							{
@@ -607,20 +607,20 @@ namespace GarroTec.Conduit
 							catX += catXStep;
 						}
 						var serLines = new List<List<Line>>();
-						var serGroup = new List<int>();
+						var serWeights = new List<int>();
 						for (int p = 0; p < seriesPoints.Count; p++)
 						{
 							serLines.Add(new List<Line>());
 							// A series with no line weight of its own reuses the last one given;
 							// thick is never empty because 2 is added when no weight is supplied.
-							serGroup.Add(thick.Count > p ? thick[p] : thick.Last());
+							serWeights.Add(thick.Count > p ? thick[p] : thick.Last());
 							// Each series gives catCount - 1 segments joining neighbouring points.
 							for (int c = 0; c < seriesPoints[p].Count - 1; c++)
 							{
 								serLines[p].Add(new Line(seriesPoints[p][c], seriesPoints[p][c + 1]));
 							}
 						}
-						drawObjs.Add(new DrawLineGroup(serLines, serGroup, new clsPaletteStyle[] { default_pal }));
+						drawObjs.Add(new DrawLineGroup(serLines, serWeights, new clsPaletteStyle[] { default_pal }));
 					}
 				}
 
